@@ -1,0 +1,28 @@
+using Hive.IO.StorageFiles;
+
+namespace Hive
+{
+	/// <summary>
+	/// Static per-T accessor for a segment stored in HiveHostData.
+	/// </summary>
+	internal abstract class HiveHostDataSegmentSingleton<T> : HiveHostDataSegment where T : HiveHostDataSegmentSingleton<T>, new()
+	{
+		private static T _instance = null;
+
+		public static T Instance
+		{
+			get
+			{
+				// The first access creates and registers the segment, then caches it in a static
+				// field.
+				T instance = _instance;
+				if (instance == null)
+				{
+					instance = HiveHostData.Instance.GetOrCreateDataSegment<T>();
+					_instance = instance;
+				}
+				return instance;
+			}
+		}
+	}
+}

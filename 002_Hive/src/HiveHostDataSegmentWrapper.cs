@@ -1,0 +1,28 @@
+using Hive.IO.StorageFiles;
+
+namespace Hive
+{
+	/// <summary>
+	/// Lazily resolves its segment from HiveHostData and caches it per wrapper instance.
+	/// </summary>
+	internal abstract class HiveHostDataSegmentWrapper<T> where T : HiveHostDataSegment, new()
+	{
+		private T _dataSegment;
+
+		public T Data
+		{
+			get
+			{
+				T dataSegment = _dataSegment;
+				if (dataSegment == null)
+				{
+					// Creates and registers the segment on first access if it is missing.
+					_dataSegment = dataSegment = HiveHostData.Instance.GetOrCreateDataSegment<T>();
+				}
+				return dataSegment;
+			}
+		}
+
+		public abstract void ResetToDefault();
+	}
+}
