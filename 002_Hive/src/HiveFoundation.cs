@@ -256,7 +256,7 @@ namespace Hive
 		/// </summary>
 		internal void RunStage3()
 		{
-			if (!_started)
+			if (!_started || _completelyReady)
 			{
 				return;
 			}
