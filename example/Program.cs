@@ -10,6 +10,7 @@ foreach (var name in new[] { "Launch", "EarlyResume", "Resume", "Pause", "LatePa
 HiveFoundation.CreateHost().Start();
 foundation.Scheduler.AddActionDelayedTask(() => Debug.Log("A scheduled task ran after 1 second"), 1f);
 PlayerLoop.Run(2f);
+Hive.Sharing.ShowDialog("I coloured a voxel model", callback: () => Debug.Log("Sharing completed"));
 PlayerLoop.Pause(true);
 PlayerLoop.Pause(false);
 PlayerLoop.Quit();

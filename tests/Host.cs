@@ -4,6 +4,7 @@ using System.IO;
 using System.Reflection;
 using Hive;
 using Hive.AopParadigm;
+using Hive.IO.StorageFiles;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +17,9 @@ static class Host
 {
 	public static StringWriter Log;
 
+	/// <summary>What a fresh run of the app has not loaded yet.</summary>
+	public static readonly Type[] Statics = { typeof(StorageFileSingleton<HiveHostData>), typeof(HiveHostDataSegmentSingleton<Volume>), typeof(Sharing) };
+
 	public static void Reset()
 	{
 		PlayerLoop.Quit();
@@ -24,6 +28,10 @@ static class Host
 		org.hive.foundation.Foundation.InternalStorage = Path.Combine(device, "internal");
 		org.hive.foundation.Foundation.ExternalStorage = Path.Combine(device, "external");
 		org.hive.foundation.Foundation.Permissions.Clear();
+		foreach (var type in Statics)
+		{
+			Forget(type);
+		}
 		Log = new StringWriter();
 		Console.SetOut(Log);
 	}
@@ -73,4 +81,18 @@ class Recorder : IFoundationAdvice
 	void IFoundationAdvice.OnSeancePause() => Events.Add("+seancepause");
 	void IFoundationAdvice.OnSeanceResume() => Events.Add("+seanceresume");
 	void IFoundationAdvice.OnSeanceComplete() => Events.Add("+complete");
+}
+
+static class Restart
+{
+	/// <summary>Quits the app and starts it again on the same device, forgetting what it had loaded.</summary>
+	public static void App()
+	{
+		PlayerLoop.Quit();
+		foreach (var type in Host.Statics)
+		{
+			Host.Forget(type);
+		}
+		HiveFoundation.CreateHost().Start();
+	}
 }
