@@ -1,16 +1,15 @@
-// The host's part: starts the Hive host, runs the player loop, pauses, resumes and quits.
+// The host's part: builds the first scene from its prefabs, runs the player loop for a few
+// seconds of frames, then quits.
 using Hive;
 using UnityEngine;
 
 var foundation = HiveFoundation.Instance;
-foreach (var name in new[] { "Launch", "EarlyResume", "Resume", "Pause", "LatePause", "Quit", "SeanceStart", "SeancePause", "SeanceResume", "SeanceComplete" })
+foreach (var name in new[] { "Launch", "Pause", "Quit", "SeanceStart", "SeanceComplete" })
 {
 	typeof(HiveFoundation).GetEvent(name).AddEventHandler(foundation, new System.Action(() => Debug.Log(name)));
 }
-HiveFoundation.CreateHost().Start();
-foundation.Scheduler.AddActionDelayedTask(() => Debug.Log("A scheduled task ran after 1 second"), 1f);
-PlayerLoop.Run(2f);
-Hive.Sharing.ShowDialog("I coloured a voxel model", callback: () => Debug.Log("Sharing completed"));
-PlayerLoop.Pause(true);
-PlayerLoop.Pause(false);
+Object.Instantiate(Resources.Load<Game>("Game"));
+Object.Instantiate(Resources.Load<SplashScreen>("SplashScreen"));
+PlayerLoop.Run(3f);
+Debug.Log($"Splash screen: logo {Object.FindObjectOfType<tk2dSprite>().spriteName}, title {Object.FindObjectOfType<PixelArt.TextLabel>().Text}");
 PlayerLoop.Quit();

@@ -1,4 +1,6 @@
-// Stand-in for the Unity engine's vector maths.
+// Stand-in for the Unity engine's maths: vectors, colours, Mathf.
+using System;
+
 namespace UnityEngine
 {
 	public struct Vector3
@@ -27,6 +29,61 @@ namespace UnityEngine
 		public static bool operator ==(Vector3 a, Vector3 b) => a.x == b.x && a.y == b.y && a.z == b.z;
 		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 
+		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
+
 		public override string ToString() => $"({x}, {y}, {z})";
+	}
+
+	public struct Vector2
+	{
+		public float x;
+		public float y;
+
+		public Vector2(float x, float y)
+		{
+			this.x = x;
+			this.y = y;
+		}
+
+		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
+	}
+
+	public struct Color
+	{
+		public float r;
+		public float g;
+		public float b;
+		public float a;
+
+		public Color(float r, float g, float b, float a = 1)
+		{
+			this.r = r;
+			this.g = g;
+			this.b = b;
+			this.a = a;
+		}
+
+		public static Color Lerp(Color x, Color y, float t) => new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
+	}
+
+	public enum Space
+	{
+		World,
+		Self
+	}
+
+	public static class Mathf
+	{
+		public const float PI = MathF.PI;
+
+		public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
+
+		public static float Clamp01(float value) => Math.Clamp(value, 0, 1);
+
+		public static float Sin(float f) => MathF.Sin(f);
+
+		public static float Cos(float f) => MathF.Cos(f);
+
+		public static float Pow(float f, float p) => MathF.Pow(f, p);
 	}
 }

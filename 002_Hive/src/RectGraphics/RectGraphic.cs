@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Hive.RectGraphics
+{
+	/// <summary>
+	/// A rectangle of one colour.
+	/// </summary>
+	public class RectGraphic : MonoBehaviour
+	{
+		public Color Color;
+	}
+}
