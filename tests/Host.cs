@@ -7,6 +7,7 @@ using Hive.AopParadigm;
 using Hive.IO.StorageFiles;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -18,7 +19,7 @@ static class Host
 	public static StringWriter Log;
 
 	/// <summary>What a fresh run of the app has not loaded yet.</summary>
-	public static readonly Type[] Statics = { typeof(StorageFileSingleton<HiveHostData>), typeof(HiveHostDataSegmentSingleton<Volume>), typeof(Sharing) };
+	public static readonly Type[] Statics = { typeof(StorageFileSingleton<HiveHostData>), typeof(HiveHostDataSegmentSingleton<Volume>), typeof(Sharing), typeof(StorageFileSingleton<PixelArt.GameData>) };
 
 	public static void Reset()
 	{
@@ -28,6 +29,10 @@ static class Host
 		org.hive.foundation.Foundation.InternalStorage = Path.Combine(device, "internal");
 		org.hive.foundation.Foundation.ExternalStorage = Path.Combine(device, "external");
 		org.hive.foundation.Foundation.Permissions.Clear();
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		InAppProductLib.SubscriptionMan.TrialSubscriptionAvailable = true;
+		InAppProductLib.SubscriptionMan.Instance.RestoreAnswer = InAppProductLib.PurchasesRestoreStatus.NothingToRestore;
+		InAppProductLib.SubscriptionMan.Instance.PurchasesComplete = false;
 		foreach (var type in Statics)
 		{
 			Forget(type);
@@ -41,6 +46,27 @@ static class Host
 		Reset();
 		HiveFoundation.CreateHost().Start();
 		return HiveFoundation.Instance;
+	}
+
+	/// <summary>The first scene of the game, as the example builds it.</summary>
+	public static void StartGame()
+	{
+		Reset();
+		Object.Instantiate(Resources.Load<Game>("Game"));
+		PlayerLoop.Frame(0.05f);
+	}
+
+	/// <summary>A serialized field that only the prefab sets.</summary>
+	public static T Field<T>(object owner, string name)
+	{
+		for (var type = owner.GetType(); ; type = type.BaseType)
+		{
+			var field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+			if (field != null)
+			{
+				return (T)field.GetValue(owner);
+			}
+		}
 	}
 
 	/// <summary>Forgets a static instance, as a fresh run of the app would.</summary>

@@ -183,7 +183,7 @@ namespace UnityEngine
 					{
 						field.SetValue(component, value.ToObject(fieldType));
 					}
-					else if (fieldType.IsClass && fieldType.IsSerializable && field.GetValue(component) == null && fieldType.GetConstructor(Type.EmptyTypes) != null)
+					else if (fieldType.IsClass && fieldType.Attributes.HasFlag(TypeAttributes.Serializable) && field.GetValue(component) == null && fieldType.GetConstructor(Type.EmptyTypes) != null)
 					{
 						field.SetValue(component, Activator.CreateInstance(fieldType));
 					}
@@ -195,6 +195,13 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)]
 	public class SerializeField : Attribute
 	{
+	}
+
+	public class AddComponentMenu : Attribute
+	{
+		public AddComponentMenu(string menuName)
+		{
+		}
 	}
 
 	public class AndroidJavaClass
