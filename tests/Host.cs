@@ -19,7 +19,7 @@ static class Host
 	public static StringWriter Log;
 
 	/// <summary>What a fresh run of the app has not loaded yet.</summary>
-	public static readonly Type[] Statics = { typeof(StorageFileSingleton<HiveHostData>), typeof(HiveHostDataSegmentSingleton<Volume>), typeof(Sharing), typeof(StorageFileSingleton<PixelArt.GameData>) };
+	public static readonly Type[] Statics = { typeof(StorageFileSingleton<HiveHostData>), typeof(HiveHostDataSegmentSingleton<Volume>), typeof(Sharing), typeof(StorageFileSingleton<PixelArt.GameData>), typeof(PixelArt.ListColoring), typeof(Hive.LLSdk.AdvertisingManager) };
 
 	public static void Reset()
 	{
@@ -33,6 +33,7 @@ static class Host
 		InAppProductLib.SubscriptionMan.TrialSubscriptionAvailable = true;
 		InAppProductLib.SubscriptionMan.Instance.RestoreAnswer = InAppProductLib.PurchasesRestoreStatus.NothingToRestore;
 		InAppProductLib.SubscriptionMan.Instance.PurchasesComplete = false;
+		Ads.LoadRewardedVideo(null);
 		foreach (var type in Statics)
 		{
 			Forget(type);

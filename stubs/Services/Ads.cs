@@ -21,7 +21,9 @@ namespace Hive.LLSdk
 	{
 		readonly List<ManualCrossPromoSuppressionStrategy> _strategies = new List<ManualCrossPromoSuppressionStrategy>();
 
-		public static AdvertisingManager Instance { get; } = new AdvertisingManager();
+		static AdvertisingManager _instance;
+
+		public static AdvertisingManager Instance => _instance ?? (_instance = new AdvertisingManager());
 
 		public bool IsBannerShowing => false;
 
@@ -34,4 +36,27 @@ namespace Hive.LLSdk
 public static class LLPromoFetchManager
 {
 	public static void OpenUrlForPlacement(string placement) => Debug.Log("Promo placement opened: " + placement);
+}
+
+public static class Ads
+{
+	static bool? _video;
+
+	/// <summary>The host's or a test's: a rewarded video that reports the given result, or none.</summary>
+	public static void LoadRewardedVideo(bool? watched) => _video = watched;
+
+	public static bool IsRewardedVideoAvailable => _video.HasValue;
+
+	public static bool TryShowRewardVideo(string placement, Action<bool> onShown)
+	{
+		if (_video == null)
+		{
+			return false;
+		}
+		var watched = _video.Value;
+		_video = null;
+		Debug.Log($"Rewarded video {placement} shown, watched: {watched}");
+		onShown(watched);
+		return true;
+	}
 }

@@ -17,6 +17,13 @@ public static class Analytics
 		Closed
 	}
 
+	public enum BoosterType
+	{
+		Bomb
+	}
+
+	public static void BoosterUsed(BoosterType type) => Debug.Log("Analytics: BoosterUsed " + type);
+
 	public static void VipScreenIsUsed(SubscriptionSelect select) => Debug.Log("Analytics: VipScreenIsUsed " + select);
 
 	public static void PurchaseHasCome(SubscriberType type) => Debug.Log("Analytics: PurchaseHasCome " + type);

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's services: Debug (to the console), Application, the prefab
-// placeholders of Resources, and the bridge to the Android Java side.
+// placeholders of Resources, blank assets (Material, AudioClip) and an AudioSource that logs, and the bridge to the Android Java side.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -49,6 +49,20 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text { get; internal set; }
+	}
+
+	public class Material : Object
+	{
+	}
+
+	public class AudioClip : Object
+	{
+	}
+
+	/// <summary>Plays nothing: the sound is written to the log.</summary>
+	public class AudioSource : Behaviour
+	{
+		public void PlayOneShot(AudioClip clip) => Debug.Log("Sound: " + clip.name);
 	}
 
 	public static class Resources

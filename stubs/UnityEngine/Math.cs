@@ -34,6 +34,28 @@ namespace UnityEngine
 		public override string ToString() => $"({x}, {y}, {z})";
 	}
 
+	public struct Vector3Int
+	{
+		public int x;
+		public int y;
+		public int z;
+
+		public Vector3Int(int x, int y, int z)
+		{
+			this.x = x;
+			this.y = y;
+			this.z = z;
+		}
+
+		public static Vector3Int one => new Vector3Int(1, 1, 1);
+
+		public static Vector3Int operator +(Vector3Int a, Vector3Int b) => new Vector3Int(a.x + b.x, a.y + b.y, a.z + b.z);
+		public static Vector3Int operator -(Vector3Int a, Vector3Int b) => new Vector3Int(a.x - b.x, a.y - b.y, a.z - b.z);
+		public static Vector3Int operator *(Vector3Int a, int d) => new Vector3Int(a.x * d, a.y * d, a.z * d);
+
+		public override string ToString() => $"({x}, {y}, {z})";
+	}
+
 	public struct Vector2
 	{
 		public float x;
