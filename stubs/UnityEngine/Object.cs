@@ -147,11 +147,7 @@ namespace UnityEngine
 			set => localPosition = _parent == null ? value : value - _parent.position;
 		}
 
-		public Transform parent
-		{
-			get => _parent;
-			set => SetParent(value);
-		}
+		public Transform parent => _parent;
 
 		public void SetParent(Transform value)
 		{

@@ -13,7 +13,6 @@ namespace UnityEngine
 		public static void Frame(float deltaTime)
 		{
 			Time.deltaTime = deltaTime;
-			Time.time += deltaTime;
 			Time.frameCount++;
 			foreach (var behaviour in Behaviours())
 			{
@@ -68,8 +67,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get; internal set; }
-
-		public static float time { get; internal set; }
 
 		public static int frameCount { get; internal set; }
 	}

@@ -40,14 +40,14 @@ namespace Hive.IO.Storages.PlatformFileSystem
 		{
 			_name = name;
 			_type = type;
-			Scope = scope;
 			BackupMode = backupMode;
 		}
 
-		public FileSystemStorageScope Scope { get; }
-
 		public BackupMode BackupMode { get; }
 
+		/// <summary>
+		/// In the Native scope, the only one there is: the foundation's internal storage.
+		/// </summary>
 		private string FilePath => Path.Combine(HiveFoundation.Instance.InternalStoragePath, _name);
 
 		private string CopyPath => FilePath + ".previous";
