@@ -140,7 +140,7 @@ public class DialogTests
 	}
 
 	[Fact]
-	public void SocialPromptOpensThePromoOrSaysItIsOffline()
+	public void SocialPromptOpensItsLinkOrSaysItIsOffline()
 	{
 		Host.StartGame();
 		var results = new List<string>();
@@ -157,10 +157,11 @@ public class DialogTests
 		Assert.Equal(new[] { "NEGATIVE" }, results);
 
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-		SocialDialog.Show(null, (sender, result) => results.Add(result));
+		SocialDialog.Show(new[] { "https://example.org/page" }, (sender, result) => results.Add(result));
 		PlayerLoop.Frame(0.05f);
 		Host.Field<Button>(Object.FindObjectOfType<SocialDialog>(), "_socialButton").Tap();
-		Assert.Contains("Promo placement opened: periodical_show", Host.Log.ToString());
+		Assert.Contains("OpenURL https://example.org/page", Host.Log.ToString());
+		Assert.DoesNotContain("Promo placement opened", Host.Log.ToString());
 		PlayerLoop.Run(1.9f);
 		Assert.True(Object.FindObjectOfType<WaitScreen>());
 		PlayerLoop.Run(0.5f);

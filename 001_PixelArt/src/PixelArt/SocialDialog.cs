@@ -17,6 +17,8 @@ namespace PixelArt
         [SerializeField]
         global::Button _socialButton;
 
+        string[] _urls;
+
         public static void Show(string[] urls, DialogHandler result = null)
         {
             DialogIntention<AnimationInTransition, AnimationOutTransition> intention =
@@ -35,6 +37,7 @@ namespace PixelArt
         public override void OnLoaded(object data)
         {
             base.OnLoaded(data);
+            _urls = data as string[];
         }
 
         private void OpenURLAndClose()
@@ -47,7 +50,10 @@ namespace PixelArt
                 return;
             }
 
-            LLPromoFetchManager.OpenUrlForPlacement("periodical_show");
+            if (_urls != null && _urls.Length > 0)
+                Application.OpenURL(_urls[0]);
+            else
+                LLPromoFetchManager.OpenUrlForPlacement("periodical_show");
             StartCoroutine(FakeConfirm());
         }
 
