@@ -39,8 +39,7 @@ namespace Hive
 						{
 							continue;
 						}
-						string text = (string)item["$type"];
-						Type type = Type.GetType(text);
+						Type type = Type.GetType((string)item["$type"]);
 						if (type != null)
 						{
 							list.Add((HiveHostDataSegment)item.ToObject(type, serializer));

@@ -15,13 +15,11 @@ namespace Hive
 			{
 				// The first access creates and registers the segment, then caches it in a static
 				// field.
-				T instance = _instance;
-				if (instance == null)
+				if (_instance == null)
 				{
-					instance = HiveHostData.Instance.GetOrCreateDataSegment<T>();
-					_instance = instance;
+					_instance = HiveHostData.Instance.GetOrCreateDataSegment<T>();
 				}
-				return instance;
+				return _instance;
 			}
 		}
 	}

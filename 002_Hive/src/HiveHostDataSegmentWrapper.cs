@@ -13,13 +13,12 @@ namespace Hive
 		{
 			get
 			{
-				T dataSegment = _dataSegment;
-				if (dataSegment == null)
+				if (_dataSegment == null)
 				{
 					// Creates and registers the segment on first access if it is missing.
-					_dataSegment = dataSegment = HiveHostData.Instance.GetOrCreateDataSegment<T>();
+					_dataSegment = HiveHostData.Instance.GetOrCreateDataSegment<T>();
 				}
-				return dataSegment;
+				return _dataSegment;
 			}
 		}
 

@@ -70,8 +70,7 @@ namespace PixelArt
                 return;
             }
 
-            var piXy = ListColoring.GetById(_data.Id);
-            piXy.Data.Unlocked = true;
+            ListColoring.GetById(_data.Id).Data.Unlocked = true;
             _data.Mark.SetActive(false);
             //disable mark
             Singleton<ScreenRenderer>.Instance.AwakeCamera();
