@@ -18,7 +18,7 @@ namespace Hive
 		/// return.
 		/// </summary>
 		private bool _paused = true;
-		private bool _runNative = false;
+		private bool _nativeStarted = false;
 		private DateTime? _lastSeancePauseTime = null;
 
 		private Scheduler _scheduler = new Scheduler();
@@ -213,7 +213,7 @@ namespace Hive
 			OnSeanceCompleteJPA.OnSeanceComplete(AOP.AdviceFoundation);
 		}
 
-		public bool NativeStarted => _runNative;
+		public bool NativeStarted => _nativeStarted;
 
 		/// <summary>
 		/// Startup happens in three stages, and each stage is idempotent. Stage1 starts the native
@@ -222,14 +222,14 @@ namespace Hive
 		/// </summary>
 		internal void RunStage1()
 		{
-			if (_runNative)
+			if (_nativeStarted)
 			{
 				return;
 			}
 			try
 			{
 				StartImpl();
-				_runNative = true;
+				_nativeStarted = true;
 			}
 			catch (Exception e)
 			{
